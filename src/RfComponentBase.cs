@@ -136,9 +136,8 @@ namespace Agilent.Physics.RFModeling {
                 return result;
             }
             foreach (RFParameterPath path in parameters.Keys) {
-                if (path.Current == Name) {
-                    // A single-segment path has a null Child, so inserting it as a key throws
-                    // ArgumentNullException.
+                // A single-segment path names only this component and leaves nothing for children.
+                if (path.Current == Name && !path.IsFinal) {
                     result[path.Child] = parameters[path];
                 }
             }

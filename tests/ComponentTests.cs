@@ -94,6 +94,7 @@ namespace RFModeling.Tests {
 
             Assert.Equal(-6.0, chain.Gain_dB(FREQ_Hz, Parameters("c/Att", 6.0)));
             Assert.Equal(0.0, chain.Gain_dB(FREQ_Hz, Parameters("d/Att", 6.0)));
+            Assert.Equal(0.0, chain.Gain_dB(FREQ_Hz, Parameters("c", 6.0)));
         }
 
         [Fact]
