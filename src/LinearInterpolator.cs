@@ -234,7 +234,7 @@ namespace Agilent.Physics.RFModeling
 
             public Point Current {
                 get {
-                    Point pt = (Point)m_Enumerator.Current;
+                    Point pt = m_Enumerator.Current;
                     pt.FrequencySpecified = !m_Singular;
                     return pt;
                 }

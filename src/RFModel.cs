@@ -41,7 +41,7 @@ namespace Agilent.Physics.RFModeling {
                     // A path with no stored default is written out as 0.0.
                     object oDefaultValue = 0.0; //default
                     if (m_Parameters.ContainsKey(pair.Value)) {
-                        oDefaultValue = (object)m_Parameters[pair.Value];
+                        oDefaultValue = m_Parameters[pair.Value];
                     }
                     parameterMappings[index++] = new ParameterMapping(pair.Key,
                         oDefaultValue,
