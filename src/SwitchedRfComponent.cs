@@ -112,18 +112,18 @@ namespace Agilent.Physics.RFModeling {
         public override double Gain_dB(double freq_Hz, RFParameterPathSet parameters = null) {
             // Parameters are filtered by this switch's Name, so its own parameter and its
             // children's must be addressed as "Name/..." from the parent.
-            var p2 = FilterParameters(parameters);
-            return GetCurrentState(p2).Gain_dB(freq_Hz, p2);
+            var localParameters = FilterParameters(parameters);
+            return GetCurrentState(localParameters).Gain_dB(freq_Hz, localParameters);
         }
 
         public override double NoiseFigure_dB(double freq_Hz, RFParameterPathSet parameters = null) {
-            var p2 = FilterParameters(parameters);
-            return GetCurrentState(p2).NoiseFigure_dB(freq_Hz, p2);
+            var localParameters = FilterParameters(parameters);
+            return GetCurrentState(localParameters).NoiseFigure_dB(freq_Hz, localParameters);
         }
 
         public override double OIP3_dBm(double freq_Hz, RFParameterPathSet parameters = null) {
-            var p2 = FilterParameters(parameters);
-            return GetCurrentState(p2).OIP3_dBm(freq_Hz, p2);
+            var localParameters = FilterParameters(parameters);
+            return GetCurrentState(localParameters).OIP3_dBm(freq_Hz, localParameters);
         }
     }
 }
