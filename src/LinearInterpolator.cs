@@ -142,7 +142,7 @@ namespace Agilent.Physics.RFModeling
 
         }
 
-        #region ICollection<KeyValuePair<double, double>> Members
+        #region ICollection<Point> Members
 
         int ICollection<Point>.Count {
             get {
@@ -212,7 +212,7 @@ namespace Agilent.Physics.RFModeling
 
         #endregion
 
-        #region IEnumerable<KeyValuePair<double, double>> Members
+        #region IEnumerable<Point> Members
 
         /// <summary>
         /// The enumerator used to evaluate the points of this instances. It
@@ -261,7 +261,7 @@ namespace Agilent.Physics.RFModeling
         }
         #endregion
 
-        #region IEnumerable<KeyValuePair<double,double>> Members
+        #region IEnumerable<Point> Members
 
         IEnumerator<Point> IEnumerable<Point>.GetEnumerator() {
             return new Enumerator(this);
